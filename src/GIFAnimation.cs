@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class GIFAnimation : MonoBehaviour
+{
+    public Sprite[] Sprites;
+    public float Speed = 0.100f;
+
+    Image img;
+    float timer;
+    int sum = 0;
+
+    void Start()
+    {
+        img = GetComponent<Image>();
+    }
+    void FixedUpdate()
+    {
+        // The timer restarts at 0, so any time over Speed is dropped.
+        timer += Time.deltaTime;
+        if (timer >= Speed)
+        {
+
+            timer = 0;
+
+            if (sum < Sprites.Length - 1)
+            {
+
+                sum++;
+                img.sprite = Sprites[sum];
+            }
+            else
+            {
+
+                // -1 makes the next tick show Sprites[0], so the last frame stays up for two
+                // ticks. With no sprites, sum stays -1 and nothing is indexed.
+                sum = -1;
+            }
+        }
+    }
+}
