@@ -49,7 +49,7 @@ public static class Program
                 MonoBehaviour target = button.GetComponents<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(method, Type.EmptyTypes) != null)
                     ?? throw new ArgumentException(button.name + " has no method " + method);
                 target.GetType().GetMethod(method, Type.EmptyTypes).Invoke(target, null);
-                Engine.Frame();
+                Engine.Run(0.1f);
                 break;
             case "drag":
                 GameObject stick = Find(words, 2);
@@ -57,13 +57,13 @@ public static class Program
                 // The first drag puts the finger down; the next ones move it.
                 if (held.Add(stick)) stick.GetComponent<IPointerDownHandler>().OnPointerDown(finger);
                 else stick.GetComponent<IDragHandler>().OnDrag(finger);
-                Engine.Frame();
+                Engine.Run(0.1f);
                 break;
             case "release":
                 GameObject released = Find(words, 0);
                 held.Remove(released);
                 released.GetComponent<IPointerUpHandler>().OnPointerUp(new PointerEventData());
-                Engine.Frame();
+                Engine.Run(0.1f);
                 break;
             case "wait":
                 Engine.Run(float.Parse(words[1]));
@@ -88,8 +88,8 @@ public static class Program
         if (!g.activeSelf) return;
         string line = indent + g.name;
         if (g.tag != "Untagged") line += " [" + g.tag + "]";
-        if (!(t is RectTransform) && t.position != Vector3.zero) line += " at " + t.position;
-        if (t.rotation.y != 0) line += " facing " + (Math.Atan2(t.forward.x, t.forward.z) * 180 / Math.PI).ToString("0") + "°";
+        if (!(t is RectTransform) && t.localPosition != Vector3.zero) line += " at " + t.position;
+        if (t.localRotation.y != 0) line += " facing " + (Math.Atan2(t.forward.x, t.forward.z) * 180 / Math.PI).ToString("0") + "°";
         Text text = g.GetComponent<Text>();
         if (text != null) line += " \"" + text.text + "\"";
         Image image = g.GetComponent<Image>();

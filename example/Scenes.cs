@@ -159,7 +159,7 @@ public static class Scenes
         hero.AddComponent<CharacterController>().radius = 2;
         hero.AddComponent<Animator>();
         Sounds sounds = hero.AddComponent<Sounds>();
-        foreach (var field in typeof(Sounds).GetFields())
+        foreach (var field in typeof(Sounds).GetFields().Where(f => f.FieldType == typeof(AudioSource)))
         {
             field.SetValue(sounds, Sound(field.Name, hero));
         }
