@@ -48,9 +48,11 @@ public static class Scenes
         return Make(name, parent).AddComponent<AudioSource>();
     }
 
-    static void MainCamera()
+    static GameObject MainCamera()
     {
-        Make("Main Camera", null, true, "MainCamera").AddComponent<Camera>();
+        GameObject camera = Make("Main Camera", null, true, "MainCamera");
+        camera.AddComponent<Camera>();
+        return camera;
     }
 
     /// <summary>The lobby: GameController with its windows, texts and sounds.</summary>
@@ -149,8 +151,7 @@ public static class Scenes
     /// <summary>The dungeon: hero, camera with bloom, SceneController with its levels, a pause panel and "Res".</summary>
     static void Dungeon()
     {
-        MainCamera();
-        GameObject camera = GameObject.FindGameObjectWithTag("MainCamera");
+        GameObject camera = MainCamera();
         Slashes_MobileBloom bloom = camera.AddComponent<Slashes_MobileBloom>();
         bloom.enabled = false;
         camera.AddComponent<CameraBloom>().bloom = bloom;
