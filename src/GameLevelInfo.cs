@@ -11,7 +11,7 @@ public class GameLevelInfo : MonoBehaviour {
     {
         GC = fight.GetComponent<GameController>();
         // Crystal mode and monster mode each have their own unlocked level.
-        if(PlayerPrefs.GetString("Mode") == "SearchCrystals"){SceneLevel = PlayerPrefs.GetInt("CrystalLevel");}
+        if(Mode == "SearchCrystals"){SceneLevel = PlayerPrefs.GetInt("CrystalLevel");}
         else SceneLevel = PlayerPrefs.GetInt("Level");
         // Levels up to and including the unlocked one are playable.
         if (Level <= SceneLevel)

@@ -181,8 +181,7 @@ public class PlayerMove : MonoBehaviour
     {
         if (controller.isGrounded)
         {
-            // Vertical between -0.8 and 0.8 inclusive at the edges, or at or below -0.8, matches
-            // no branch, so animation, sound and speed stay as they were.
+            // Forward runs from 0.8 up; any backward push walks back, as there is no back run.
             if (Vertical == 0 && Horizontal == 0)
             {
                 anim.Play("Idle " + Weapon);
@@ -197,14 +196,14 @@ public class PlayerMove : MonoBehaviour
                 sounds.Run.gameObject.SetActive(false);
                 speed = 6f;
             }
-            else if (Vertical > 0.8f)
+            else if (Vertical >= 0.8f)
             {
                 anim.Play("Run Forward " + Weapon);
                 sounds.Run.gameObject.SetActive(true);
                 sounds.Walk.gameObject.SetActive(false);
                 speed = 10f;
             }
-            else if (Vertical < 0 && Vertical > -0.8f)
+            else if (Vertical < 0)
             {
                 anim.Play("Walk Back " + Weapon);
                 sounds.Walk.gameObject.SetActive(true);

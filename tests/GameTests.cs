@@ -200,6 +200,13 @@ public class GameTests : System.IDisposable
     [Fact]
     public void LevelsLockAboveTheModesLevelAndFightSpendsACrystal()
     {
+        PlayerPrefs.SetString("Mode", "SearchCrystals");
+        PlayerPrefs.SetInt("CrystalLevel", 2);
+        Load("Controller");
+        Lobby<Menu>().Levels();
+        Find("Levels").GetComponent<SelectMode>().KillMonesters.SetActive(true);
+        Engine.Frame();
+        Assert.True(Find("KillLevel2").transform.GetChild(0).gameObject.activeSelf);
         Lobby<Menu>().Levels();
         Find("Levels").GetComponent<SelectMode>().SelectKillMonesters();
         Engine.Frame();
@@ -238,6 +245,12 @@ public class GameTests : System.IDisposable
         Drag(Ctrl.joystick, 200, 150);
         Engine.Run(0.5f);
         Assert.Equal("Walk Back Sword", hero.GetComponent<Animator>().State);
+        Ctrl.joystick.OnPointerUp(new PointerEventData());
+        Engine.Frame();
+        float z = hero.transform.position.z;
+        Drag(Ctrl.joystick, 200, 100);
+        Engine.Run(0.5f);
+        Assert.True(hero.transform.position.z < z - 2);
         Ctrl.joystick.OnPointerUp(new PointerEventData());
         Drag(Ctrl.cameraJoystick, 1600, 200);
         Ctrl.cameraJoystick.OnDrag(new PointerEventData { position = new Vector2(1700, 200) });
