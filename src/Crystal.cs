@@ -15,12 +15,12 @@ public class Crystal : MonoBehaviour
     /// </summary>
     public void Capture()
     {
-        GameObject crystalPrefabe = Resources.Load<GameObject>("Models/Monesters/" + MonesterPath);
-        GameObject crystalObj = Instantiate(crystalPrefabe, crystalPrefabe.transform.position, crystalPrefabe.transform.rotation);
-        crystalObj.transform.SetParent(transform, false);
-        crystalObj.transform.localPosition = new Vector3(0,2,0);
-        crystalObj.transform.parent = transform.parent;
-        crystalObj.transform.localScale = new Vector3(1, 1, 1);       
+        GameObject monsterPrefabe = Resources.Load<GameObject>("Models/Monesters/" + MonesterPath);
+        GameObject monsterObj = Instantiate(monsterPrefabe, monsterPrefabe.transform.position, monsterPrefabe.transform.rotation);
+        monsterObj.transform.SetParent(transform, false);
+        monsterObj.transform.localPosition = new Vector3(0,2,0);
+        monsterObj.transform.parent = transform.parent;
+        monsterObj.transform.localScale = Vector3.one;       
         Destroy(this.gameObject);
         
     }
