@@ -9,7 +9,7 @@ public class GIFAnimation : MonoBehaviour
 
     Image img;
     float timer;
-    int sum = 0;
+    int frame = 0;
 
     void Start()
     {
@@ -24,18 +24,18 @@ public class GIFAnimation : MonoBehaviour
 
             timer = 0;
 
-            if (sum < Sprites.Length - 1)
+            if (frame < Sprites.Length - 1)
             {
 
-                sum++;
-                img.sprite = Sprites[sum];
+                frame++;
+                img.sprite = Sprites[frame];
             }
             else
             {
 
                 // -1 makes the next tick show Sprites[0], so the last frame stays up for two
-                // ticks. With no sprites, sum stays -1 and nothing is indexed.
-                sum = -1;
+                // ticks. With no sprites, frame stays -1 and nothing is indexed.
+                frame = -1;
             }
         }
     }
