@@ -15,18 +15,18 @@ public class GameController : MonoBehaviour
     public GameObject DailyRewardsUI;
     public bool IsReady;
     /// <summary>
-    /// Returns the text after the first "index" up to the next comma, e.g. bring("A:1,B:2","B:")
+    /// Returns the text after the first "key" up to the next comma, e.g. bring("A:1,B:2","B:")
     /// gives "2". Values can't contain commas, and a missing key makes IndexOf -1, so reading
-    /// starts at index.Length - 1.
+    /// starts at key.Length - 1.
     /// </summary>
-    public string bring(string data, string index)
+    public string bring(string data, string key)
     {
-        string name = data.Substring(data.IndexOf(index) + index.Length);
-        if (name.Contains(","))
+        string value = data.Substring(data.IndexOf(key) + key.Length);
+        if (value.Contains(","))
         {
-            name = name.Remove(name.IndexOf(","));
+            value = value.Remove(value.IndexOf(","));
         }
-        return name;
+        return value;
     }
     // Start is called before the first frame update
     void Start()
