@@ -63,8 +63,8 @@ public class OutGame : MonoBehaviour
                 if (obj.gameObject.name == "RightWeapon")
                 {
                     GameObject Weapon = Resources.Load<GameObject>("Models/Weapons/" + PlayerPrefs.GetString("Weapon") + "/" + PlayerPrefs.GetString("Weapon"));
-                    GameObject Sword = Instantiate(Weapon, Weapon.transform.position, Weapon.transform.rotation);
-                    Sword.transform.SetParent(obj.transform, false);
+                    GameObject WeaponObj = Instantiate(Weapon, Weapon.transform.position, Weapon.transform.rotation);
+                    WeaponObj.transform.SetParent(obj.transform, false);
                 }
             }
         }
