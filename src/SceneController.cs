@@ -110,8 +110,8 @@ public class SceneController : MonoBehaviour
                 }
                 if (IsEnd == false)
                 {
-                    // Crystal mode also reads ctrl.Kills, against the fixed target of 10.
-                    if (ctrl.Kills >= 10)
+                    // Crystal mode also reads ctrl.Kills, against its fixed target of 10.
+                    if (ctrl.Kills >= Counters)
                     {
                         IsEnd = true;
                         ctrl.GetComponent<GameOver>().State = "Win";
