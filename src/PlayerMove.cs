@@ -273,7 +273,7 @@ public class PlayerMove : MonoBehaviour
         if (other.tag == "Res") 
         {
         // Touching a "Res" object puts the hero back at its parent's origin.
-        gameObject.transform.localPosition = new Vector3(0, 0, 0);
+        gameObject.transform.localPosition = Vector3.zero;
         }
 
     }
